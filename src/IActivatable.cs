@@ -1,0 +1,5 @@
+public interface IActivatable
+{
+    bool CanActivate();
+    void Activate();
+}

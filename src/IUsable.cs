@@ -1,0 +1,5 @@
+public interface IUsable
+{
+    bool CanUse(Item item);
+    void Use(Item item);
+}
