@@ -401,21 +401,16 @@ namespace UnityEngine
 
         public static void Later(Action action) { endOfFrame.Add(action); }
 
-        // One frame: Start for new behaviours, the host's input, Update, coroutines, then what waits
-        // for the frame's end.
+        // One frame: Start for new behaviours, the host's input, Update, coroutines, Start for what
+        // they made, then what waits for the frame's end.
         public static void Frame(Action input = null)
         {
             Time.frameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            var behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
-            foreach (var b in behaviours.Where(b => b.live && b.enabled && !b.started).ToList())
-            {
-                b.started = true;
-                Send(b, "Start");
-            }
+            StartNew();
             if (input != null) input();
-            foreach (var b in behaviours.Where(b => b.started))
+            foreach (var b in Behaviours().Where(b => b.started).ToList())
             {
                 if (b.live && b.enabled) Send(b, "Update");
             }
@@ -424,9 +419,24 @@ namespace UnityEngine
                 if (!r.owner.live) routines.Remove(r);
                 else if (Time.frameCount > r.frame && Time.time >= r.until) Resume(r);
             }
+            StartNew();
             var actions = endOfFrame.ToList();
             endOfFrame.Clear();
             actions.ForEach(a => a());
+        }
+
+        static IEnumerable<MonoBehaviour> Behaviours()
+        {
+            return objects.SelectMany(o => o.components).OfType<MonoBehaviour>();
+        }
+
+        static void StartNew()
+        {
+            foreach (var b in Behaviours().Where(b => b.live && b.enabled && !b.started).ToList())
+            {
+                b.started = true;
+                Send(b, "Start");
+            }
         }
 
         // Destroys every object that DontDestroyOnLoad has not kept.
@@ -516,7 +526,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     var ft = f.FieldType;
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized &&
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly &&
                         (ft.IsValueType || ft == typeof(string) || ft.IsArray || typeof(Object).IsAssignableFrom(ft))) yield return f;
                 }
             }
