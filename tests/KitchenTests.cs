@@ -16,9 +16,9 @@ public class KitchenTests
         Play.Run("look HandableTray(Clone)", "click Hand");
         Tray tray = Play.Get<Tray>("HandableTray(Clone)");
         Assert.Equal("Drink0", tray.GetContainedItems()[0].name);
-        Play.Run("click Hand");
-        Assert.Contains("Hand: HandableTray(Clone)", Host.Screen());
-        Assert.Empty(Play.Get<Tray>("OrderTable1").GetContainedItems());
+        Play.Run("look Drink0", "click Hand");
+        Assert.Contains("Hand: Drink0", Host.Screen());
+        Assert.Empty(tray.GetContainedItems());
     }
 
     [Fact]
@@ -98,5 +98,6 @@ public class KitchenTests
         Assert.Contains("Match = 4\nMistakes = 0", output);
         // 10, 20 for fish sushi, 15 for egg udon, 10 for its sauce, and no mood bonus at mood 2.
         Assert.Equal("55", Play.Get<Text>("Money").text);
+        Assert.Empty(Play.Get<Tray>("OrderTable1").GetContainedItems());
     }
 }
