@@ -57,16 +57,21 @@ public class Pan : Item
             timerText.color = t >= 0 ? Color.white : Color.red;
             timerText.text = t.ToString();
             yield return new WaitForSeconds(1f);
+            // Once StopCook has run, its state and cleared flags stand.
+            if (!isCooking)
+                break;
             if (t < -10)
                 TypeName = "EmptyPan";
             else
             if (t < 0)
                 TypeName = "ReadyRicePan";
+            isCooked = t < 0;
+            // With burnTime 10 this matches the EmptyPan threshold of t below -10.
+            IsBurnt = t < -burnTime;
         }
-        isCooked = t < 0;
-        // With burnTime 10 this matches the EmptyPan threshold of t below -10.
-        IsBurnt = t < -burnTime;
         canvas.SetActive(false);
+        // The stove can start the next cook only after this one has ended.
+        TypeName = "RicePan";
     }
 
     void Update()

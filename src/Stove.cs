@@ -26,9 +26,9 @@ public class Stove : Tray, IActivatable
     {
         if (pan != null)
         {
-            // Rice can start only while idle and stop only once the pan reports ReadyRicePan.
+            // Rice can start only while idle and stop only once the pan reports ReadyRicePan or EmptyPan.
             if ((pan.TypeName == "RicePan" && !IsActivated) || 
-                    (pan.TypeName == "ReadyRicePan" && IsActivated))
+                    ((pan.TypeName == "ReadyRicePan" || pan.TypeName == "EmptyPan") && IsActivated))
             {
                 return true;
             }

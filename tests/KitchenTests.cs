@@ -69,7 +69,12 @@ public class KitchenTests
         Assert.Equal(0, pan.CurrentState);
 
         Play.Run("game", "look RiceStove", "click Use", "wait 26");
-        Assert.Equal("EmptyPan", Play.Get<Pan>("RicePan").TypeName);
+        pan = Play.Get<Pan>("RicePan");
+        Assert.Equal("EmptyPan", pan.TypeName);
+        // The burnt pan can still be switched off, and the stove then cooks again.
+        Play.Run("wait 1", "click Use", "wait 1");
+        Assert.Equal("RicePan", pan.TypeName);
+        Assert.Contains("Buttons: Help Use", Host.Screen());
     }
 
     [Fact]
