@@ -70,7 +70,7 @@ public class Stove : Tray, IActivatable
                     {
                         isCooking = true;
                         IsActivated = true;
-                        StartCoroutine(CookCouroutine());
+                        StartCoroutine(CookCoroutine());
                         // Held for the whole cook and released when the coroutine ends.
                         containedItemsBlocked = true;
                         Tutorial.Instance.UpdateHelp("Stove");
@@ -85,7 +85,7 @@ public class Stove : Tray, IActivatable
 
     }
 
-    IEnumerator CookCouroutine()
+    IEnumerator CookCoroutine()
     {
         // Counts down from 10. On the 11th tick t reaches -1, the udon becomes UdonReady in state
         // 5, and the loop ends.
