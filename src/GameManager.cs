@@ -281,84 +281,84 @@ public class GameManager : MonoBehaviour {
 
 
 		//Напиток
-		var image = Instantiate(bigImage);
+		var drinkImage = Instantiate(bigImage);
 		// drinkSprites needs five entries, one for each drink index 0..4.
-		image.GetComponent<Image>().sprite = drinkSprites[currentOrder.drink];
-		image.transform.SetParent(container, false);
+		drinkImage.GetComponent<Image>().sprite = drinkSprites[currentOrder.drink];
+		drinkImage.transform.SetParent(container, false);
 
-		var image2 = Instantiate(emptyImage);
-		image2.transform.SetParent(container, false);
+		var drinkSpacer = Instantiate(emptyImage);
+		drinkSpacer.transform.SetParent(container, false);
 
 		//Удон
-		var image3 = Instantiate(bigImage);
-		image3.GetComponent<Image>().sprite = udonSprite;
-		image3.transform.SetParent(container, false);
+		var udonImage = Instantiate(bigImage);
+		udonImage.GetComponent<Image>().sprite = udonSprite;
+		udonImage.transform.SetParent(container, false);
 
-		var image4 = Instantiate(smallImage);
+		var udonToppingImage = Instantiate(smallImage);
 		// Any value other than "Egg" shows the fish sprite.
 		if (currentOrder.udon[0] == "Egg")
 		{
-			image4.GetComponent<Image>().sprite = eggSprite;
+			udonToppingImage.GetComponent<Image>().sprite = eggSprite;
 		}
 		else
 		{
-			image4.GetComponent<Image>().sprite = fishSprite;
+			udonToppingImage.GetComponent<Image>().sprite = fishSprite;
 		}
-		image4.transform.SetParent(container, false);
+		udonToppingImage.transform.SetParent(container, false);
 		if (currentOrder.udon.Count > 1)
 		{
-			var image5 = Instantiate(smallImage);
+			var udonSauceImage = Instantiate(smallImage);
 			// Sauce sprite order: 0 Mustard, 1 Kepchuk, 2 anything else, so sauceSprites needs
 			// three entries.
 			if (currentOrder.udon[1] == "Mustard")
 			{
-				image5.GetComponent<Image>().sprite = sauceSprites[0];
+				udonSauceImage.GetComponent<Image>().sprite = sauceSprites[0];
 			}
 			else if (currentOrder.udon[1] == "Kepchuk")
 			{
-				image5.GetComponent<Image>().sprite = sauceSprites[1];
+				udonSauceImage.GetComponent<Image>().sprite = sauceSprites[1];
 			}
 			else
 			{
-				image5.GetComponent<Image>().sprite = sauceSprites[2];
+				udonSauceImage.GetComponent<Image>().sprite = sauceSprites[2];
 			}
-			image5.transform.SetParent(container, false);
+			udonSauceImage.transform.SetParent(container, false);
 		}
 
-		var image6 = Instantiate(emptyImage);
-		image6.transform.SetParent(container, false);
+		var udonSpacer = Instantiate(emptyImage);
+		udonSpacer.transform.SetParent(container, false);
 
 		//Суши
-		var image7 = Instantiate(bigImage);
-		image7.GetComponent<Image>().sprite = sushiSprite;
-		image7.transform.SetParent(container, false);
+		var sushiImage = Instantiate(bigImage);
+		sushiImage.GetComponent<Image>().sprite = sushiSprite;
+		sushiImage.transform.SetParent(container, false);
 
-		var image8 = Instantiate(smallImage);
+		var sushiToppingImage = Instantiate(smallImage);
 		if (currentOrder.sushi[0] == "Tomato")
 		{
-			image8.GetComponent<Image>().sprite = tomatoSprite;
+			sushiToppingImage.GetComponent<Image>().sprite = tomatoSprite;
 		}
 		else
 		{
-			image8.GetComponent<Image>().sprite = fishSprite;
+			sushiToppingImage.GetComponent<Image>().sprite = fishSprite;
 		}
-		image8.transform.SetParent(container, false);
+		sushiToppingImage.transform.SetParent(container, false);
 		if (currentOrder.sushi.Count > 1)
 		{
-			var image9 = Instantiate(smallImage);
+			var sushiSauceImage = Instantiate(smallImage);
 			if (currentOrder.sushi[1] == "Mustard")
 			{
-				image9.GetComponent<Image>().sprite = sauceSprites[0];
+				sushiSauceImage.GetComponent<Image>().sprite = sauceSprites[0];
 			}
 			else if (currentOrder.sushi[1] == "Kepchuk")
 			{
-				image9.GetComponent<Image>().sprite = sauceSprites[1];
+				sushiSauceImage.GetComponent<Image>().sprite = sauceSprites[1];
 			}
 			else
 			{
-				image9.GetComponent<Image>().sprite = sauceSprites[2];
+				sushiSauceImage.GetComponent<Image>().sprite = sauceSprites[2];
 			}
-			image9.transform.SetParent(container, false);
+			sushiSauceImage.transform.SetParent(container, false);
 		}
 
 		ShowOrderPanel(true);
