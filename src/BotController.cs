@@ -104,9 +104,8 @@ public class BotController : MonoBehaviour
         // An empty table leaves state at 2, so the check repeats next frame.
         if (table.GetContainedItems().Length < 1)
             return;
-        Item[] items;
         Tray tray = table.GetContainedItems()[0] as Tray;
-        items = tray.GetContainedItems();
+        Item[] items = tray.GetContainedItems();
         if (checkOrderEvent != null)
             checkOrderEvent(items);
         // No case handles 4, so the bot stays seated until Leave.

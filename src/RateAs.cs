@@ -33,9 +33,7 @@ public class RateAs : MonoBehaviour {
     /// string.
     /// </summary>
     string GetEmail() {
-        string _text = string.Empty;
-        _text = Application.companyName;
-        _text = _text.ToLower().Trim();
+        string _text = Application.companyName.ToLower().Trim();
         switch (_text)
         {
             case "dorsatix":
