@@ -449,7 +449,7 @@ public class GameManager : MonoBehaviour {
 		// Spawn floating text
 		var floatingText = Instantiate(floatingTextPrefab, floatingTextSpawnpoint).GetComponent<FloatingText>();
 		floatingText.transform.localPosition = Vector3.zero;
-		floatingText.transform.localScale = new Vector3(1, 1, 1);
+		floatingText.transform.localScale = Vector3.one;
 		// Zero or negative amounts are shown in red.
 		floatingText.isRed = amount <= 0;
 		floatingText.text = amount.ToString();
@@ -501,8 +501,8 @@ public class GameManager : MonoBehaviour {
 			{
 				// Only the first item on the plate is checked; its info holds space-separated
 				// ingredient names.
-				var containsItem = (item as Tray).GetContainedItems()[0];
-				var ingredients = containsItem.info.Split(' ');
+				var containedItem = (item as Tray).GetContainedItems()[0];
+				var ingredients = containedItem.info.Split(' ');
 				foreach (var order in currentOrder.sushi)
 				{
 					if (ingredients.Contains(order))

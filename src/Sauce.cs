@@ -21,10 +21,10 @@ public class Sauce : HandableItem, IUsable
         {
             // On nori, a new item carrying this sauce's type is placed onto the target, which must
             // be a Tray.
-            GameObject gameObject = Instantiate(prefab);
-            gameObject.GetComponent<Item>().TypeName = TypeName;
-            (item as Tray).PlaceObject(gameObject.GetComponent<Item>());
-            gameObject.GetComponentInChildren<Renderer>().sharedMaterial = material;
+            GameObject sauceObject = Instantiate(prefab);
+            sauceObject.GetComponent<Item>().TypeName = TypeName;
+            (item as Tray).PlaceObject(sauceObject.GetComponent<Item>());
+            sauceObject.GetComponentInChildren<Renderer>().sharedMaterial = material;
         }
         else if ((item.TypeName == "UdonEgg") || (item.TypeName == "UdonFish"))
         {
